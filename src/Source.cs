@@ -173,7 +173,7 @@ namespace DalvoLor
         ///
         /// </summary>
         [DllImport(@"AlreniaSDK.dll", CallingConvention = CallingConvention.Cdecl)]
-        internal static extern IntPtr GetInputDevices(IntPtr lenght);
+        internal static extern IntPtr GetInputDevices(IntPtr length);
 
         /// <summary>
         ///
@@ -181,7 +181,7 @@ namespace DalvoLor
         ///
         /// </summary>
         [DllImport(@"AlreniaSDK.dll", CallingConvention = CallingConvention.Cdecl)]
-        internal static extern IntPtr GetOutputDevices(IntPtr lenght);
+        internal static extern IntPtr GetOutputDevices(IntPtr length);
 
         /// <summary>
         ///
@@ -250,12 +250,12 @@ namespace DalvoLor
             // that first call, so the copy and the PATH entry must already be in place.
             var assembly = Assembly.GetExecutingAssembly();
             var resources = assembly.GetManifestResourceNames();
-            var names = assembly.GetName();
+            var assemblyName = assembly.GetName();
 
 
             // Gives each assembly name, architecture and version its own folder, e.g.
             // "DalvoLor.Amd64.1.0.0.0". A new build therefore never reuses an older build's copy.
-            tempFolder = string.Format("{0}.{1}.{2}", names.Name, names.ProcessorArchitecture, names.Version);
+            tempFolder = string.Format("{0}.{1}.{2}", assemblyName.Name, assemblyName.ProcessorArchitecture, assemblyName.Version);
 
             var dllDir = Path.Combine(Path.GetTempPath(), tempFolder);
 
@@ -665,10 +665,10 @@ namespace DalvoLor
         {
             IntPtr info = InternalDll.StartStreamDefault();
             // The returned struct is copied. Its native memory is not freed here.
-            var deviceInfo = (StreamInfo)Marshal.PtrToStructure(info, typeof(StreamInfo));
-            deviceInfo.inputDeviceName = DecodeString(deviceInfo.inputDeviceName);
-            deviceInfo.outputDeviceName = DecodeString(deviceInfo.outputDeviceName);
-            return deviceInfo;
+            var streamInfo = (StreamInfo)Marshal.PtrToStructure(info, typeof(StreamInfo));
+            streamInfo.inputDeviceName = DecodeString(streamInfo.inputDeviceName);
+            streamInfo.outputDeviceName = DecodeString(streamInfo.outputDeviceName);
+            return streamInfo;
         }
 
         /// <summary>
@@ -681,10 +681,10 @@ namespace DalvoLor
             // shared is left at its default 0. Default values of extern parameters are filled in
             // at the call site.
             IntPtr info = InternalDll.StartStream(idInDevice, idOutDevice);
-            var deviceInfo = (StreamInfo)Marshal.PtrToStructure(info, typeof(StreamInfo));
-            deviceInfo.inputDeviceName = DecodeString(deviceInfo.inputDeviceName);
-            deviceInfo.outputDeviceName = DecodeString(deviceInfo.outputDeviceName);
-            return deviceInfo;
+            var streamInfo = (StreamInfo)Marshal.PtrToStructure(info, typeof(StreamInfo));
+            streamInfo.inputDeviceName = DecodeString(streamInfo.inputDeviceName);
+            streamInfo.outputDeviceName = DecodeString(streamInfo.outputDeviceName);
+            return streamInfo;
         }
 
         /// <summary>
