@@ -8,7 +8,6 @@ namespace DalvoLor
     using System.Reflection;
     using System.Linq;
     using DalvoLor.Properties.x64;
-    using System.Security.Cryptography;
 
 
     // Wrapper class around unmanaged code in AlreniaSDK.dll, which was compiled from native C++ code.
@@ -249,7 +248,6 @@ namespace DalvoLor
             // Runs before the first call into AlreniaSDK.dll. The loader resolves the library on
             // that first call, so the copy and the PATH entry must already be in place.
             var assembly = Assembly.GetExecutingAssembly();
-            var resources = assembly.GetManifestResourceNames();
             var assemblyName = assembly.GetName();
 
 
@@ -285,7 +283,7 @@ namespace DalvoLor
                 // The folder is put first so this copy is found before any other AlreniaSDK.dll
                 // listed on PATH.
                 Environment.SetEnvironmentVariable(
-                    "PATH", string.Format("{0}{1}{2}", dllDir, ";", path));
+                    "PATH", string.Format("{0};{1}", dllDir, path));
             }
 
             var dllFile = Path.Combine(dllDir, dllName);
@@ -435,8 +433,7 @@ namespace DalvoLor
             IntPtr info = InternalDll.GetSessionStatus();
             // The struct is copied out of native memory. The pointer stays owned by the library
             // and is not freed.
-            var deviceInfo = (SessionStatus)Marshal.PtrToStructure(info, typeof(SessionStatus));
-            return deviceInfo;
+            return (SessionStatus)Marshal.PtrToStructure(info, typeof(SessionStatus));
         }
 
         /// <summary>
